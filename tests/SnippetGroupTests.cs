@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Data.Linq;
+using System.IO;
+using System.Linq;
 using Squid.Data.Entity;
 using Xunit;
 
@@ -35,6 +38,49 @@ namespace Squid.Data.Tests
 			Assert.Null(joined.SnippetGroup);
 			Assert.Same(group, replacement.SnippetGroup);
 			Assert.Equal(new[] { replacement }, group.Snippets);
+		}
+
+		private readonly Stubs.SqlServer server = new Stubs.SqlServer();
+
+		[Fact]
+		public void SavesAGroupWithItsSnippetsAndLoadsItBack()
+		{
+			var group = new SnippetGroup { SnippetGroupTitle = "Work", SnippetGroupCreationDate = DateTime.Today, Snippets = { new Snippet(), new Snippet() } };
+			var db = new DataContext(server);
+			db.GetTable<SnippetGroup>().InsertOnSubmit(group);
+			db.SubmitChanges();
+			Assert.Equal(1, group.SnippetGroupId);
+			Assert.Equal(new[] { 1, 2 }, group.Snippets.Select(snippet => snippet.SnippetId));
+			Assert.All(group.Snippets, snippet => Assert.Equal(1, snippet.SnippetGroupId));
+			var loaded = new DataContext(server).GetTable<SnippetGroup>().Single();
+			Assert.Equal("Work", loaded.SnippetGroupTitle);
+			Assert.Equal(DateTime.Today, loaded.SnippetGroupCreationDate);
+			Assert.Equal(2, loaded.Snippets.Count);
+		}
+
+		[Fact]
+		public void WritesBackOnlyAChangedTitle()
+		{
+			var db = new DataContext(server);
+			db.GetTable<SnippetGroup>().InsertOnSubmit(new SnippetGroup { SnippetGroupTitle = "Work" });
+			db.SubmitChanges();
+			db = new DataContext(server) { Log = new StringWriter() };
+			var group = db.GetTable<SnippetGroup>().Single();
+			group.SnippetGroupTitle = "Work";
+			db.SubmitChanges();
+			Assert.DoesNotContain("UPDATE", db.Log.ToString());
+			group.SnippetGroupTitle = "Home";
+			db.SubmitChanges();
+			Assert.Equal("Home", new DataContext(server).GetTable<SnippetGroup>().Single().SnippetGroupTitle);
+		}
+
+		[Fact]
+		public void RefusesAGroupWithoutATitle()
+		{
+			var db = new DataContext(server);
+			db.GetTable<SnippetGroup>().InsertOnSubmit(new SnippetGroup());
+			Assert.ThrowsAny<Exception>(() => db.SubmitChanges());
+			Assert.Empty(new DataContext(server).GetTable<SnippetGroup>());
 		}
 	}
 }
