@@ -40,11 +40,10 @@ namespace Squid.Data.Tests
 			Assert.Equal(new[] { replacement }, group.Snippets);
 		}
 
-		private readonly Stubs.SqlServer server = new Stubs.SqlServer();
-
 		[Fact]
 		public void SavesAGroupWithItsSnippetsAndLoadsItBack()
 		{
+			var server = new Stubs.SqlServer();
 			var group = new SnippetGroup { SnippetGroupTitle = "Work", SnippetGroupCreationDate = DateTime.Today, Snippets = { new Snippet(), new Snippet() } };
 			var db = new DataContext(server);
 			db.GetTable<SnippetGroup>().InsertOnSubmit(group);
@@ -61,6 +60,7 @@ namespace Squid.Data.Tests
 		[Fact]
 		public void WritesBackOnlyAChangedTitle()
 		{
+			var server = new Stubs.SqlServer();
 			var db = new DataContext(server);
 			db.GetTable<SnippetGroup>().InsertOnSubmit(new SnippetGroup { SnippetGroupTitle = "Work" });
 			db.SubmitChanges();
@@ -77,6 +77,7 @@ namespace Squid.Data.Tests
 		[Fact]
 		public void RefusesAGroupWithoutATitle()
 		{
+			var server = new Stubs.SqlServer();
 			var db = new DataContext(server);
 			db.GetTable<SnippetGroup>().InsertOnSubmit(new SnippetGroup());
 			Assert.ThrowsAny<Exception>(() => db.SubmitChanges());
